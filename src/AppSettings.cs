@@ -4,12 +4,9 @@ using System.Collections.Concurrent;
 using System.Windows.Forms;
 using Obsalin.Shared;
 using Microsoft.Web.WebView2.WinForms;
-using WebView2.DevTools.Dom;
 using System.Dynamic;
 using Microsoft.Web.WebView2.Core;
-using Microsoft.Web.WebView2.DevToolsProtocolExtension;
 using Newtonsoft.Json;
-using Mapster;
 using Newtonsoft.Json.Linq;
 using AngleSharp;
 
