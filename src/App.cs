@@ -17,19 +17,11 @@ namespace Obsalin
 	}
 
 	/// <summary>One T, read from T.json beside the program where that file exists, else T's defaults.</summary>
-	public class BaseConfig<T> where T : class, new()
+	public class BaseConfig<T> where T : new()
 	{
-		private static T current;
+		public static T Current { get; } = Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, typeof(T).Name + ".json"));
 
-		public static T Current
-		{
-			get
-			{
-				if (current != null) return current;
-				var path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, typeof(T).Name + ".json");
-				return current = File.Exists(path) ? JsonConvert.DeserializeObject<T>(File.ReadAllText(path)) : new T();
-			}
-		}
+		private static T Load(string path) => File.Exists(path) ? JsonConvert.DeserializeObject<T>(File.ReadAllText(path)) : new T();
 	}
 
 	public class ScrapeMessages : BaseConfig<ScrapeMessages>

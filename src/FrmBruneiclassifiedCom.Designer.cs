@@ -7,22 +7,13 @@ namespace Obsalin
 	partial class FrmBruneiclassifiedCom
 	{
 		private WebView2 Browser;
-		private UIComboBox Category;
+		private UIComboBox Category, SaveToList;
 		private UIIntegerUpDown LimitResults;
-		private UIComboBox SaveToList;
-		private UISymbolButton BtnAddList;
-		private UISymbolButton BtnRefreshList;
-		private UISymbolButton BtnActions;
-		private UISymbolButton BtnContinue;
-		private UISymbolButton BtnProses;
-		private UISymbolButton BtnOtherOptions;
-		private UISymbolButton BtnExportToExcel;
+		private UISymbolButton BtnAddList, BtnRefreshList, BtnActions, BtnContinue, BtnProses, BtnOtherOptions, BtnExportToExcel;
 		private UIProcessBar Progres;
 		private UILabel Waiting;
 		private UIDataGridView Result;
-		private Timer TimerWaiting;
-		private Timer timerSaveSetting;
-		private Timer timerSaveToDb;
+		private Timer TimerWaiting, timerSaveSetting, timerSaveToDb;
 
 		private void InitializeComponent()
 		{

@@ -47,7 +47,6 @@ namespace Obsalin
 			Session.Targets.Clear();
 			Session.Page = 1;
 			Session.IsProcessing = true;
-			Session.IsStopScroll = false;
 			Category.Enabled = LimitResults.Enabled = SaveToList.Enabled = BtnAddList.Enabled = BtnRefreshList.Enabled = BtnOtherOptions.Enabled = BtnActions.Enabled = false;
 			BtnExportToExcel.Visible = false;
 			BtnProses.Text = BaseConfig<ScrapeMessages>.Current.Stop;

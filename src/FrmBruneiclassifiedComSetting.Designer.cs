@@ -7,7 +7,6 @@ namespace Obsalin
 	{
 		private void InitializeComponent()
 		{
-			components = new System.ComponentModel.Container();
 			Tab1 = this.Place(new UITabControl(), 0, 0, 470, 370);
 			TabOptions = new TabPage();
 			TabFilters = new TabPage();

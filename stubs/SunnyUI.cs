@@ -17,8 +17,6 @@ namespace Sunny.UI
 			var buttons = new Panel { Dock = DockStyle.Bottom, Height = 30 };
 			buttons.Controls.AddRange(new Control[] { btnOK, btnCancel });
 			Controls.Add(buttons);
-			AcceptButton = btnOK;
-			CancelButton = btnCancel;
 		}
 	}
 

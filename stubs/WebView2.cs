@@ -1,6 +1,5 @@
-// Stand-in for WebView2's runtime (the Edge browser engine), which doesn't exist here: the names and signatures of
-// the Microsoft.Web.WebView2 package for the members this program calls. It renders nothing: Navigate fetches
-// the page over HTTP, and ExecuteScriptAsync runs no script but answers with the page's source as a JSON string.
+// Stand-in for WebView2's runtime (Edge), which doesn't exist here: the package's names for the members this program
+// calls. It renders nothing: Navigate fetches the page over HTTP; ExecuteScriptAsync answers with its source as JSON.
 using System;
 using System.Collections.Generic;
 using System.IO;
