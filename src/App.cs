@@ -45,10 +45,7 @@ namespace Obsalin
 	}
 
 	public class FrmWithCallBack : Sunny.UI.UIForm { }
-}
 
-namespace Obsalin
-{
 	public static class Layout
 	{
 		public static T Place<T>(this Control parent, T control, int x, int y, int width, int height = 23) where T : Control
