@@ -41,8 +41,7 @@ namespace Obsalin
 			if (!string.IsNullOrEmpty(Session.Config.FilterUrls))
 			{
 				string separator = Module1.SERT("猁", 294024061);
-				string[] array = Session.Config.FilterUrls.Split(separator, StringSplitOptions.None);
-				Browser.InitFilterUrl(array, CoreWebView2WebResourceContext.All);
+				Browser.InitFilterUrl(Session.Config.FilterUrls.Split(separator, StringSplitOptions.None), CoreWebView2WebResourceContext.All);
 			}
 		}
 
@@ -80,8 +79,7 @@ namespace Obsalin
 
 		private void IncrementProgress()
 		{
-			UIProcessBar progres = Progres;
-			progres.Value = progres.Value + 1;
+			Progres.Value++;
 		}
 
 		private sealed partial class ScrapeRunState : IAsyncStateMachine
@@ -90,7 +88,7 @@ namespace Obsalin
 			public AsyncVoidMethodBuilder Builder;
 			public FrmBruneiclassifiedCom Owner;
 			private bool isAwaiting;
-			private System.Runtime.CompilerServices.TaskAwaiter<bool> awaiter;
+			private TaskAwaiter<bool> awaiter;
 		}
 	}
 }
