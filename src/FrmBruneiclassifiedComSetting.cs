@@ -183,7 +183,7 @@ namespace Obsalin
 
         public void SetFilterPhoneInitial()
         {
-            var nmb = "";
+            var preview = "";
 
             try
             {
@@ -193,16 +193,16 @@ namespace Obsalin
 
                 if (!string.IsNullOrEmpty(PhoneFormat.Text) && !string.IsNullOrEmpty(FilterPhoneInitial.Text))
                 {
-                    var numberTeaplateText = StringHelper.GetBetween(PhoneFormat.Text, "朝", "鸧");
+                    var numberTemplateText = StringHelper.GetBetween(PhoneFormat.Text, "朝", "鸧");
 
                     if (!string.IsNullOrEmpty(FilterPhoneInitial.Text))
                     {
                         var initials = FilterPhoneInitial.Text.Split("唙", StringSplitOptions.None);
                         var temp     = new List<string>();
 
-                        foreach (var initial in initials) temp.Add(numberTeaplateText + initial + "뇙뇙");
+                        foreach (var initial in initials) temp.Add(numberTemplateText + initial + "뇙뇙");
 
-                        nmb = string.Join("䢂䢎", temp);
+                        preview = string.Join("䢂䢎", temp);
                     }
                 }
             }
@@ -211,7 +211,7 @@ namespace Obsalin
                 App.Debug(ex.Message, "勒勥勥勸勥");
             }
 
-            FilterPhoneInitialInfo.Text = nmb + "ⱍⱃ" + ScrapeMessages.Current.PhoneInitial;
+            FilterPhoneInitialInfo.Text = preview + "ⱍⱃ" + ScrapeMessages.Current.PhoneInitial;
         }
 
         protected override void Dispose(bool disposing)
