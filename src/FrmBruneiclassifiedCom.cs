@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.Runtime.CompilerServices;
 using Microsoft.Web.WebView2.Core;
-using Sunny.UI;
 
 namespace Obsalin
 {
